@@ -1,0 +1,7 @@
+/// <summary>
+/// What a view sends its presenter.
+/// </summary>
+public enum ViewEvent
+{
+    Click
+}
