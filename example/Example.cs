@@ -81,11 +81,12 @@ public static class Example
     }
 
     /// <summary>
-    /// Runs one command, then prints the open panels.
+    /// Runs one command as a frame, then prints the open panels.
     /// </summary>
     public static void Run(string line)
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        float seconds = 0;
         switch (w[0])
         {
             case "click":
@@ -95,7 +96,7 @@ public static class Example
                 GameObject.Find(w[1]).GetComponent<Dropdown>().value = int.Parse(w[2]);
                 break;
             case "wait":
-                Time.Pass(float.Parse(w[1], CultureInfo.InvariantCulture));
+                seconds = float.Parse(w[1], CultureInfo.InvariantCulture);
                 break;
             case "send":
                 MethodInfo method = null;
@@ -108,6 +109,7 @@ public static class Example
             default:
                 throw new ArgumentException("unknown command " + w[0]);
         }
+        Time.Pass(seconds);
         Show();
     }
 

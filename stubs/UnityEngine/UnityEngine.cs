@@ -171,9 +171,13 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float time { get; private set; }
 
-        /// <summary>The host's clock: seconds of real time pass, scaled, and what falls due runs.</summary>
+        /// <summary>
+        /// The host's frame: a scene asked for in the last one loads, then seconds of real time pass,
+        /// scaled, and what falls due runs.
+        /// </summary>
         public static void Pass(float seconds)
         {
+            SceneManagement.SceneManager.EndFrame();
             time += seconds * timeScale;
             foreach (KeyValuePair<float, Action> p in pending.Where(p => p.Key <= time).OrderBy(p => p.Key).ToList())
             {
@@ -360,6 +364,7 @@ namespace UnityEngine.SceneManagement
         public static string[] scenesInBuild = new string[0];
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         static Scene active;
+        static string next;
 
         public static Scene GetActiveScene()
         {
@@ -371,10 +376,19 @@ namespace UnityEngine.SceneManagement
             LoadScene(scenesInBuild[sceneBuildIndex]);
         }
 
+        /// <summary>The scene loads at the end of the frame.</summary>
         public static void LoadScene(string sceneName)
         {
-            Console.WriteLine("scene " + sceneName);
-            active = new Scene { name = sceneName };
+            next = sceneName;
+        }
+
+        internal static void EndFrame()
+        {
+            if (next == null)
+                return;
+            Console.WriteLine("scene " + next);
+            active = new Scene { name = next };
+            next = null;
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
     }
