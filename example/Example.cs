@@ -54,13 +54,13 @@ public static class Example
         laid.Clear();
         GameObject managers = Managers();
         roots = new[] { managers, garage = Garage(), play = Play(managers) };
-        SceneManager.scenesInBuild = new[] { "Garage", "Play1", "Play2" };
         foreach (GameObject root in roots)
         {
             foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
                 laid[t.gameObject] = t.gameObject.activeSelf;
             Message(root, "Awake");
         }
+        SceneManager.scenesInBuild = new[] { GameMgr.Instance.garageName, "Play1", "Play2" };
         Message(managers, "Start");
         Open(garage);
     }

@@ -100,10 +100,10 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>(bool includeInactive) where T : Component
         {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.GetComponent<T>() != null)
-                    return t.GetComponent<T>();
-            return null;
+            T found = null;
+            for (Transform t = transform; t != null && found == null; t = t.parent)
+                found = t.GetComponent<T>();
+            return found;
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
