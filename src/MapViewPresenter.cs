@@ -54,10 +54,9 @@ public class MapViewPresenter : ViewBase<MapViewPresenter>
                 break;
 
             case btnPlay:
-                // ShowPanel clears the police flag. A mode One already stored on the map from an
-                // earlier pick therefore needs the flag set again before loading.
-                if (MapManager.Instance.currentMap.type == Map.Type.One)
-                    GameMgr.Instance.police = true;
+                // Police follows the current map's mode as it stands now: on for mode One, off for
+                // any other, whatever was picked earlier.
+                GameMgr.Instance.police = MapManager.Instance.currentMap.type == Map.Type.One;
                 // The scene name is "Play" plus the map Id, e.g. Id 2 loads "Play2". A scene with
                 // that name must be in the build.
                 SceneManager.LoadScene("Play" + MapManager.Instance.currentMap.Id);

@@ -215,6 +215,11 @@ public class Jobs
         Assert.True(Shown("Game/btnPause"));
         Assert.Equal(GameState.PLAY, GameMgr.Instance.GameState);
         Assert.Equal(0, GameMgr.Instance.score);
+
+        Example.Launch();
+        Run(ToMaps);
+        Run("click imgScene/btnNext", "click btnType0", "click btnType1", "click imgType/btnPlay");
+        Assert.False(GameMgr.Instance.police);
     }
 
     [Fact]
