@@ -150,9 +150,7 @@ public class PauseViewPresenter : ViewBase<PauseViewPresenter>
     /// </summary>
     public void SetDefController()
     {
-        int t = SetManager.Instance.ControlType;
-
-        switch (t)
+        switch (SetManager.Instance.ControlType)
         {
             case 0:
                 SetTiltController();
