@@ -10,15 +10,16 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, each through the example's layout as a player, the gameplay or native code reaches it.
+/// What the UI does, each through the example's layout as a player, the gameplay or native code
+/// reaches it.
 /// </summary>
-public class Jobs
+public class UiTests
 {
     static readonly string[] ToMaps = { "click Menu/btnPlay", "click Cars/btnNext" };
     static readonly string[] ToPlay = ToMaps.Concat(new[] { "click imgScene/btnNext", "click imgType/btnPlay" }).ToArray();
     readonly StringWriter printed = new StringWriter();
 
-    public Jobs()
+    public UiTests()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.SetOut(printed);
